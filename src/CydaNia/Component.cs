@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text;
-using MAClient = CydaNia.Client.Admin;
 using CydaNia.Diagnostics;
 using CydaNia.Cryptography;
 
@@ -40,7 +39,7 @@ namespace CydaNia
         /// Returns null both when the file is absent and when reading, decrypting or parsing fails,
         /// so callers cannot tell these apart.
         /// </summary>
-        public static MAClient.Login.SettingsDataSet LoadSettings(string fileName, AesKey keyBuffer)
+        public static Client.Admin.Login.SettingsDataSet LoadSettings(string fileName, AesKey keyBuffer)
         {
             try
             {
@@ -52,7 +51,7 @@ namespace CydaNia
                     var plainBuffer = Cryptography.Cryptography.AesDecryptPadded(cipherBuffer, keyBuffer);
                     // Must stay UTF-16 to match SaveSettings, or ReadXml gets garbled text.
                     var free = System.Text.Encoding.Unicode.GetString(plainBuffer);
-                    var ds = new MAClient.Login.SettingsDataSet();
+                    var ds = new Client.Admin.Login.SettingsDataSet();
                     ds.ReadXml(new StringReader(free));
                     return ds;
                 }
@@ -77,7 +76,7 @@ namespace CydaNia
             }
         }
 
-        public static void SaveSettings(string fileName, MAClient.Login.SettingsDataSet dataSet, AesKey keyBuffer)
+        public static void SaveSettings(string fileName, Client.Admin.Login.SettingsDataSet dataSet, AesKey keyBuffer)
         {
             try
             {

@@ -1,0 +1,12 @@
+namespace CydaNia.Diagnostics
+{
+    public enum TraceCategory
+    {
+        Error,
+        Catch,
+        Login,
+        Admin,
+        ConfigError,
+        WcfDatacontract
+    }
+}

@@ -1,0 +1,12 @@
+namespace MAClient
+{
+    public class MAClientAdmin
+    {
+        /// <summary>
+        /// The administrator a client acts for.
+        /// </summary>
+        public class AdminInfo
+        {
+        }
+    }
+}
