@@ -17,9 +17,12 @@ namespace Tests
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             Address = "127.0.0.1:" + port;
-            Server = new PolicyServer.Server(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "seed.txt"));
+            Server = new PolicyServer.Server(Path.Combine(Root, "stubs", "PolicyServer", "seed.txt"));
             Server.Start("http://" + Address + "/");
         }
+
+        /// <summary>The checkout's root folder (the tests run from tests/bin/Debug/net48).</summary>
+        public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", ".."));
 
         /// <summary>host:port, as LoginForm's server field takes it.</summary>
         public string Address { get; private set; }

@@ -34,6 +34,7 @@ namespace PolicyServer
         public string UserID;
         public string DeviceID;
         public string ClientName;
+        public string RemoteAddress;
 
         /// <summary>The segment after the first one ("/policy/12": "12"), or null.</summary>
         public string Id
@@ -162,6 +163,7 @@ namespace PolicyServer
             request.UserID = http.Headers["UserID"];
             request.DeviceID = http.Headers["DeviceID"];
             request.ClientName = http.Headers["ClientName"];
+            request.RemoteAddress = http.RemoteEndPoint.Address.ToString();
 
             string action;
             request.Query.TryGetValue("action", out action);

@@ -1,0 +1,9 @@
+namespace CydaNia.Localization.ImageFactory
+{
+    public enum CydaNiaIcon
+    {
+        Logo,
+        Report,
+        ArmorKey
+    }
+}

@@ -1,0 +1,9 @@
+namespace CydaNia.Localization
+{
+    /// <summary>
+    /// Designer component that marks a form whose resources come through ResourceManagerProvider.
+    /// </summary>
+    public class ResourceManagerSetter : System.ComponentModel.Component
+    {
+    }
+}
