@@ -14,5 +14,22 @@ namespace CydaNia.Client.Admin.Policy.Data
         public PolicyFactory()
         {
         }
+
+        /// <summary>
+        /// Makes the policy for a value by its data type; string, array and file values are all
+        /// string values.
+        /// </summary>
+        public IPolicy CreatePolicy( PolicyValueBase policyValue )
+        {
+            switch( policyValue.PolicyDataType )
+            {
+                case PolicyDataType.Complex:
+                    return new ComplexPolicy( policyValue );
+                case PolicyDataType.Boolean:
+                    return new BooleanPolicy( policyValue );
+                default:
+                    return new StringPolicy( policyValue );
+            }
+        }
     }
 }

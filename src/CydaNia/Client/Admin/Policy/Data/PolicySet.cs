@@ -62,6 +62,16 @@ namespace CydaNia.Client.Admin.Policy.Data
         {
             foreach( var policyValue in _policyValues.PolicyValues )
             {
+                if( policyValue.ParentPolicyIndex != parentPolicyIndex )
+                    continue;
+
+                var policy = policyFactory.CreatePolicy( policyValue );
+                policyList.Add( policy );
+
+                // A complex policy gets the values that name it as their parent.
+                var childList = policy as IPolicyList;
+                if( childList != null )
+                    PopulateChildren( childList, ( int )policyValue.PolicyIndex );
             }
         }
     }

@@ -98,6 +98,12 @@ namespace CydaNia.Client.Admin.Policy.View.TreeListView
                 valueSubItem.Text = CustomizePolicyValueDisplay;
             }
 
+            // An override value is the single value this item shows.
+            if( _overrideValue != null )
+            {
+                valueSubItem.Text = _overrideValue;
+            }
+
             // The range is refreshed in every branch, including the password branch.
             rangeSubItem.Text = PolicyValue.PolicyRangeDisplay;
         }
