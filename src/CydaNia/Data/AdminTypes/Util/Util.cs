@@ -1,6 +1,6 @@
 using System.Data;
 
-namespace CydaNia.Data.AdminTypes
+namespace CydaNia.Data.AdminTypes.Util
 {
     public static class Util
     {
