@@ -329,7 +329,7 @@ using CydaNia.Data.AdminTypes.Util;
                     {
                         Logging.Post(TraceCategory.Login, ActivityLogLevel.Informational, TraceMessage.PolicyServerPassMismatch);
                         ac.LogEvent(UserIDField.Text, AuditMessage.AdminLoginCACCardFailed, AuditCategory.General, AuditSeverity.Failure);
-                        List<User> user = ac.GetUser(UserIDField.Text);
+                        var user = ac.GetUser(UserIDField.Text);
                         if (user != null && user.Count > 0)
                         {
                             if (user[0].UserType == 1 || user[0].UserType == 3)
@@ -885,6 +885,7 @@ using CydaNia.Data.AdminTypes.Util;
             // fileToolStripMenuItem
             // 
             this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.importLicenseToolStripMenuItem,
             this.exitToolStripMenuItem});
             this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
             resources.ApplyResources(this.fileToolStripMenuItem, "fileToolStripMenuItem");
@@ -894,6 +895,9 @@ using CydaNia.Data.AdminTypes.Util;
             this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
             resources.ApplyResources(this.exitToolStripMenuItem, "exitToolStripMenuItem");
             this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
+            this.importLicenseToolStripMenuItem.Name = "importLicenseToolStripMenuItem";
+            resources.ApplyResources(this.importLicenseToolStripMenuItem, "importLicenseToolStripMenuItem");
+            this.importLicenseToolStripMenuItem.Click += new System.EventHandler(this.importLicenseToolStripMenuItem_Click);
             // 
             // helpToolStripMenuItem
             // 
