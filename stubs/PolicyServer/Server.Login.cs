@@ -30,12 +30,14 @@ namespace PolicyServer
         public List<string> UnlockCodes = new List<string>();
 
         /// <summary>
-        /// Logs an administrator in: the private key on the right password, else null.
+        /// Logs an administrator in: the private key on the right password, else null. The device
+        /// is known by its name from then on, whatever the answer.
         /// </summary>
         [Action("admin/install")]
         private object Install(Request request)
         {
             Dictionary<string, string> values = request.BodyAs<Dictionary<string, string>>();
+            Devices[values["DeviceID"]] = values["DeviceName"];
             Admin admin;
             if (!Admins.TryGetValue(values["UserID"], out admin) || IsLockedOut(admin.UserID)
                 || !string.Equals(values["EnterpriseName"], EnterpriseName, StringComparison.OrdinalIgnoreCase))
@@ -48,7 +50,6 @@ namespace PolicyServer
                 return null;
             }
             Failures.Remove(admin.UserID);
-            Devices[values["DeviceID"]] = values["DeviceName"];
             byte[] privateKey = new byte[32];
             using (RandomNumberGenerator random = RandomNumberGenerator.Create())
                 random.GetBytes(privateKey);
