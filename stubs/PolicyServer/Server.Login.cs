@@ -87,8 +87,11 @@ namespace PolicyServer
         {
             List<User> users = new List<User>();
             Admin admin;
+            User user;
             if (Admins.TryGetValue(request.BodyAs<string>(), out admin))
                 users.Add(new User { UserID = admin.UserID, EnterpriseIndex = EnterpriseIndex, UserType = AdminUserType });
+            else if (Users.TryGetValue(request.BodyAs<string>(), out user))
+                users.Add(user);
             return users;
         }
 

@@ -31,9 +31,9 @@ namespace CydaNia.Data.AdminTypes
             return answer.PrivateKey;
         }
 
-        public List<User> GetUser(string userId)
+        public List<global::MAClient.VELNENORClient.User> GetUser(string userId)
         {
-            return Call<List<User>>("/user?action=get", userId, typeof(string));
+            return Call<List<global::MAClient.VELNENORClient.User>>("/user?action=get", userId, typeof(string));
         }
 
         public bool IsAdminUserLockedOut(string userId)
