@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using CydaNia.Data.ClientTypes.Audit;
 using MAClient.VELNENORClient;
 
@@ -22,6 +23,17 @@ namespace CydaNia.Data.AdminTypes
                 AdditionalDataSubstitutions = additionalData == null ? new string[0] : new[] { additionalData }
             };
             Call<bool>("/audit?action=logevent&category=" + category, record, typeof(ClientLogRecord));
+        }
+
+        /// <summary>
+        /// The audit events that match every "&amp;name=operator:value" term of the filter (as
+        /// AuditLogDisplayGrid builds it), skipping skip of them and taking at most take; null when
+        /// the call fails.
+        /// </summary>
+        public List<ClientLogRecord> GetFilteredLogs(string filter, int? groupIndex, int skip, int take)
+        {
+            return Call<List<ClientLogRecord>>("/audit?action=getfilteredlogs&groupindex=" + groupIndex + "&skip=" + skip + "&take=" + take,
+                filter, typeof(string));
         }
     }
 }
