@@ -1,0 +1,7 @@
+namespace CydaNia.Data.AdminTypes.Report
+{
+    public enum ReportCategory
+    {
+        LogMonitoring
+    }
+}
