@@ -23,6 +23,7 @@ namespace CydaNia.Client.Admin.Controls.Password
             bool cardReaderExists = false;
             try
             {
+                comboBox.Items.Clear();
                 SmartCardCtrl mbacw = new SmartCardCtrl();
                 int numberOfSlots = mbacw.GetReaderCount();
                 for (int slotNumber = 0; slotNumber < numberOfSlots; slotNumber++)
