@@ -164,8 +164,8 @@ namespace Tests
         {
             LoginForm form = Form();
             Assert.Equal(new[] { Text("NoSmartCardsAvailable") }, Dialogs.Run(() => Field<CheckBox>(form, "UseCACCardCheckBox").Checked = true));
+            Assert.False(Field<CheckBox>(form, "UseCACCardCheckBox").Checked);
             Assert.False(Field<bool>(form, "useCACCardFlag"));
-            Assert.Null(Registry.LocalMachine.OpenSubKey(KeyPath).GetValue("UseCACCardFlag"));
         }
 
         [Fact]

@@ -502,6 +502,7 @@ using CydaNia.Data.AdminTypes.Util;
                     {
                         cCard = null;
                         MessageBox.Show(NonBrandedResources.NoSmartCardsAvailable, BrandedResources.PolicyServerWarning, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                        UseCACCardCheckBox.Checked = false;
                         return;
                     }
                     DisplaySlots();
