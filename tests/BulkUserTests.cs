@@ -101,6 +101,15 @@ namespace Tests
                 Assert.Equal(0, plain.UserCount);
                 Assert.Equal(2, standIn.Server.Users.Count);
 
+                // A bad last record, after a full batch or in an empty run, still ends the run.
+                BulkUser last = new BulkUser(ac, 1, BulkUser.Command.AddUsers, true);
+                Assert.True(last.ParseString(string.Concat(Enumerable.Range(0, 100).Select(i => "d" + i + ",D,D,1,d@example.com,oid," + dn + ",EXAMPLE,example.com\r\n"))
+                    + "eve,Eve,E,5,eve@example.com,oid5,not*base64,EXAMPLE,example.com\r\n"));
+                Assert.Equal("101", Assert.Single(Errors(last))["RecordID"]);
+                Assert.Equal(100, last.SucceedCount);
+                Assert.Equal(102, standIn.Server.Users.Count);
+                Assert.True(new BulkUser(ac, 1, BulkUser.Command.AddUsers).ParseString(""));
+
                 string missing = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
                 BulkUser none = new BulkUser(ac, 1, BulkUser.Command.AddUsers);
                 Assert.False(none.ParseFile(missing));

@@ -181,9 +181,10 @@ namespace CydaNia.User
 						if (recordCount > 0)
 						{
 							succeedCount += UpdatePolicyServer(ds, currentRecordIndex - recordCount + 2);
-							return false;
 						}
 					}
+					// The run ends at end of input, with or without a batch left or Cancel pressed.
+					return false;
 				}
 			
 				return true;
