@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -172,16 +173,22 @@ namespace Tests
                 log.Grid.DataBind();
                 DataGridView rows = log.Rows;
                 Color[] colours = { Color.White, Color.Red, Color.Red, Color.Coral, Color.Pink, Color.White, Color.White, Color.White, Color.White };
-                for (int row = 0; row < 9; row++)
+                // Event i has severity i % 9; each row keeps its event's colour once the grid is
+                // sorted the other way.
+                foreach (ListSortDirection order in new[] { ListSortDirection.Ascending, ListSortDirection.Descending })
                 {
-                    foreach (string column in new[] { "SeverityDisplayText", "UserID" })
+                    rows.Sort(rows.Columns["Index"], order);
+                    for (int row = 0; row < 9; row++)
                     {
-                        DataGridViewCellFormattingEventArgs args = new DataGridViewCellFormattingEventArgs(rows.Columns[column].Index, row, null, typeof(string),
-                            new DataGridViewCellStyle { BackColor = Color.White, ForeColor = Color.Black });
-                        Raise(rows, "OnCellFormatting", args);
-                        Color back = column == "UserID" ? Color.White : colours[row];
-                        Assert.Equal(back, args.CellStyle.BackColor);
-                        Assert.Equal(back == Color.White ? Color.Black : Color.White, args.CellStyle.ForeColor);
+                        foreach (string column in new[] { "SeverityDisplayText", "UserID" })
+                        {
+                            DataGridViewCellFormattingEventArgs args = new DataGridViewCellFormattingEventArgs(rows.Columns[column].Index, row, null, typeof(string),
+                                new DataGridViewCellStyle { BackColor = Color.White, ForeColor = Color.Black });
+                            Raise(rows, "OnCellFormatting", args);
+                            Color back = column == "UserID" ? Color.White : colours[(int)rows.Rows[row].Cells["Index"].Value % 9];
+                            Assert.Equal(back, args.CellStyle.BackColor);
+                            Assert.Equal(back == Color.White ? Color.Black : Color.White, args.CellStyle.ForeColor);
+                        }
                     }
                 }
             }

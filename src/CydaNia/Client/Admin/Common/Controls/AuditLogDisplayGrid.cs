@@ -166,8 +166,9 @@ namespace CydaNia.Client.Admin.Common.Controls
                 {
                     // This must run before the trim below. A count above PageSize is the only sign
                     // that another page exists.
+                    bool moreRecords = (_logRecords.Count > PageSize);
                     prevButton.Enabled = (currentPage > 0);
-                    nextButton.Enabled = (_logRecords.Count > PageSize);
+                    nextButton.Enabled = moreRecords;
 
                     if (_logRecords.Count > PageSize)
                     {
@@ -209,9 +210,9 @@ namespace CydaNia.Client.Admin.Common.Controls
                     }
 
                     // Counts records up to the end of this page. For example, page 2 with 100
-                    // records shows 300 plus the "more" indicator. The indicator appears whenever
-                    // the page is full.
-                    statusLabel.Text = string.Format(NonBrandedResources.AuditLogDisplayGrid_DataBind_NRecordsToDisplay, currentPage * PageSize + _logRecords.Count, (_logRecords.Count < PageSize) ? string.Empty : NonBrandedResources.AuditLogDisplayGrid_DataBind_MoreRecordsAvailableIndicator);
+                    // records shows 300 plus the "more" indicator. The indicator appears only when
+                    // another page exists.
+                    statusLabel.Text = string.Format(NonBrandedResources.AuditLogDisplayGrid_DataBind_NRecordsToDisplay, currentPage * PageSize + _logRecords.Count, moreRecords ? NonBrandedResources.AuditLogDisplayGrid_DataBind_MoreRecordsAvailableIndicator : string.Empty);
                 }
             }
 
@@ -274,8 +275,10 @@ namespace CydaNia.Client.Admin.Common.Controls
             {
                 // The cell holds the boxed int written during DataBind.
                 int index = (int) selectedRow.Cells["Index"].Value;
-                LogRecordForm logForm = new LogRecordForm(_logRecords[index]);
-                logForm.ShowDialog();
+                using (LogRecordForm logForm = new LogRecordForm(_logRecords[index]))
+                {
+                    logForm.ShowDialog();
+                }
 
             }
         }
@@ -291,8 +294,9 @@ namespace CydaNia.Client.Admin.Common.Controls
                 if (args.ColumnIndex == auditLogDataGridView.Columns.IndexOf(auditLogDataGridView.Columns["SeverityDisplayText"]))
                 {
                     Color backcolor = args.CellStyle.BackColor;
-                    // Uses the grid row index directly as the position in _logRecords.
-                    args.CellStyle.BackColor = GetSeverityBackColor((AuditSeverity)int.Parse(_logRecords[args.RowIndex].SeverityID), backcolor);
+                    // The row's Index cell gives the record's position in _logRecords, which
+                    // sorting the grid does not change.
+                    args.CellStyle.BackColor = GetSeverityBackColor((AuditSeverity)int.Parse(_logRecords[(int)auditLogDataGridView.Rows[args.RowIndex].Cells["Index"].Value].SeverityID), backcolor);
                     // White text is applied only when a severity color replaced the default, to
                     // keep the text readable.
                     if (args.CellStyle.BackColor != backcolor)
