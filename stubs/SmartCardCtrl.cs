@@ -2,7 +2,8 @@
 // It works on the virtual card named by the environment: CYDANIA_CARD_FILE (a PKCS#12 file),
 // CYDANIA_CARD_READER (the reader's name) and CYDANIA_CARD_PIN (the PIN the holder would type at
 // the reader's own prompt). With CYDANIA_CARD_FILE unset there is no reader. The PIN check, the
-// certificate and the decryption are done with the file's key.
+// certificate and the decryption are done with the file's key. As a card does, it locks after three
+// wrong PINs in a row (for the rest of the process).
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
@@ -12,6 +13,7 @@ namespace System.Control
     public class SmartCardCtrl
     {
         private X509Certificate2 card;
+        private static int wrongPins;
 
         /// <summary>One reader when a card file is named, else none.</summary>
         public int GetReaderCount()
@@ -26,20 +28,22 @@ namespace System.Control
 
         /// <summary>
         /// Logs on to the card in the slot with the PIN (without one, with the PIN typed at the
-        /// reader): true when the PIN opens the card file.
+        /// reader): true when the PIN opens the card file and the card is not locked.
         /// </summary>
         public bool VerifyPINCode(int slotNumber, string pinCode = null)
         {
-            if (slotNumber < 0 || slotNumber >= GetReaderCount())
+            if (slotNumber < 0 || slotNumber >= GetReaderCount() || wrongPins >= 3)
                 return false;
             try
             {
                 card = new X509Certificate2(Environment.GetEnvironmentVariable("CYDANIA_CARD_FILE"),
                     pinCode ?? Environment.GetEnvironmentVariable("CYDANIA_CARD_PIN"));
+                wrongPins = 0;
                 return true;
             }
             catch (CryptographicException)
             {
+                wrongPins++;
                 return false;
             }
         }

@@ -155,6 +155,11 @@ namespace Tests
                     Assert.Equal(new[] { "0. Virtual Reader" }, Items(form, "SlotComboBox"));
                     Assert.Equal(new[] { Texts.GetString("InvalidPinMessage") }, Apply(form, "9999", "9999"));
                     Assert.Null(form.Password);
+                    // A PIN left empty or unconfirmed never reaches the card, so it uses up none
+                    // of the card's three tries.
+                    for (int i = 0; i < 3; i++)
+                        Assert.Equal(new[] { Texts.GetString("UserPasswordMismatch") }, Apply(form, "9999", "1111"));
+                    Assert.Equal(new[] { Texts.GetString("OneOrMoreRequiredInputFieldsAreEmpty") }, Apply(form, "", ""));
                     Assert.Empty(Apply(form, "1234", "1234"));
                     CacCardNewPassword password = Assert.IsType<CacCardNewPassword>(form.Password);
                     Assert.Equal(new X509Certificate(Path.Combine(StandIn.Root, "stubs", "card", "card.cer")), password.Certificate);

@@ -145,10 +145,11 @@ namespace CydaNia.Client.Admin.Common.Controls.Password
                     {
                         // The slot number is the prefix before the first '.' of the "N. reader
                         // name" entries built by DisplaySlots. For example, "0. Reader" gives slot
-                        // 0. The PIN is checked on the card before the confirm field is compared.
-                        System.Security.Cryptography.X509Certificates.X509Certificate cacCardCert = cacCardUtil.GetCACcardCertificate(int.Parse(SlotComboBox.Text.Split('.')[0]), textBoxAdminPass.Text);
+                        // 0. The PIN goes to the card only once it and its confirmation are
+                        // filled in and equal.
                         if (DataIsPopulatedCorrectly())
                         {
+                            System.Security.Cryptography.X509Certificates.X509Certificate cacCardCert = cacCardUtil.GetCACcardCertificate(int.Parse(SlotComboBox.Text.Split('.')[0]), textBoxAdminPass.Text);
                             if (cacCardCert != null)
                             {
                                 password = new CacCardNewPassword(_enterpriseIndex, _groupIndex, cacCardCert);
