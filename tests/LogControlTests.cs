@@ -54,6 +54,11 @@ namespace Tests
                 applications.SelectedItem = "cydaniatests.levela";
                 Assert.Equal("WarningLogging", levels.Text);
 
+                // Going back to the level read is written too.
+                levels.SelectedItem = "DebugLogging";
+                levels.SelectedItem = "WarningLogging";
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(Diagnostics + "cydaniatests.levela"))
+                    Assert.Equal("WarningLogging", key.GetValue("StreamLogLevel"));
                 levels.SelectedItem = "DebugLogging";
                 Find<RadioButton>(form, "eventLogRadioButton").Checked = true;
                 Assert.Equal("ErrorLogging", levels.Text);
@@ -68,6 +73,11 @@ namespace Tests
                 WaitFor(() => applications.Items.Contains("cydaniatests.levelb"));
                 Assert.Contains("cydaniatests.levelb", applications.Items.Cast<string>());
                 Assert.Equal("cydaniatests.levela", applications.Text);
+                // Showing an application's level writes nothing back.
+                applications.SelectedItem = "cydaniatests.levelb";
+                Assert.Equal("NoLogging", levels.Text);
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(Diagnostics + "cydaniatests.levelb"))
+                    Assert.Empty(key.GetValueNames());
             }
             finally
             {

@@ -94,8 +94,8 @@ namespace CydaNia.Windows.Forms.PolicyServer
         private void logLevelDropDownList_SelectedLevelChanged(object sender, EventArgs args)
         {
             ActivityLogLevel logLevel = this.logLevelDropDownList.SelectedLevel;
-            // A write happens only when the chosen level differs from the one last read. A write
-            // does not update selectedLogLevel.
+            // A write happens only when the chosen level differs from the one last read or
+            // written. A write updates selectedLogLevel.
             if (logLevel != selectedLogLevel)
             {
                 string applicationName = this.logApplicationDropDownList.SelectedApplication;
@@ -103,6 +103,7 @@ namespace CydaNia.Windows.Forms.PolicyServer
                 string logName = this.eventLogRadioButton.Checked ? "EventLogLevel" : "StreamLogLevel";
 
                 SetLogLevel(applicationName, logName, logLevel);
+                selectedLogLevel = logLevel;
             }
         }
 
@@ -122,11 +123,10 @@ namespace CydaNia.Windows.Forms.PolicyServer
             // key itself.
             ActivityLogLevel logLevel = GetLogLevel(applicationName, logName);
 
-            // Order matters here. This assignment raises SelectedLevelChanged while
-            // selectedLogLevel still holds the previous level, so the handler compares against
-            // that.
-            this.logLevelDropDownList.SelectedLevel = logLevel;
+            // Order matters here. selectedLogLevel is set first, so the SelectedLevelChanged that
+            // the next assignment raises finds the read level and writes nothing back.
             this.selectedLogLevel = logLevel;
+            this.logLevelDropDownList.SelectedLevel = logLevel;
         }
 
         /// <summary>
@@ -142,14 +142,15 @@ namespace CydaNia.Windows.Forms.PolicyServer
             try
             {
                 // Create a subkey to contain the log level value.
-                RegistryKey regKey = Registry.LocalMachine.OpenSubKey(RegistryKeyBasePath + subKeyName);
-                // An absent value yields "NoLogging". A value stored as a non-string type makes
-                // the cast throw.
-                string logLevel = (string) regKey.GetValue(valueName, "NoLogging");
-                // Parsing ignores case, so "debuglogging" reads as DebugLogging. An unknown name
-                // throws.
-                activityLogLevel = (ActivityLogLevel)Enum.Parse(typeof(ActivityLogLevel), logLevel, true);
-                regKey.Close();
+                using (RegistryKey regKey = Registry.LocalMachine.OpenSubKey(RegistryKeyBasePath + subKeyName))
+                {
+                    // An absent value yields "NoLogging". A value stored as a non-string type
+                    // makes the cast throw.
+                    string logLevel = (string) regKey.GetValue(valueName, "NoLogging");
+                    // Parsing ignores case, so "debuglogging" reads as DebugLogging. An unknown
+                    // name throws.
+                    activityLogLevel = (ActivityLogLevel)Enum.Parse(typeof(ActivityLogLevel), logLevel, true);
+                }
             }
             catch
             {
