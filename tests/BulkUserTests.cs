@@ -47,6 +47,8 @@ namespace Tests
                 {
                     BulkUser bulk = new BulkUser(Client(standIn), 5, BulkUser.Command.AddUsers);
                     Assert.True(bulk.ParseFile(file));
+                    // The run leaves the file closed.
+                    new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
                     Assert.Equal(250, bulk.SucceedCount);
                     Assert.Equal(250, bulk.UserCount);
                     Assert.Empty(Errors(bulk));

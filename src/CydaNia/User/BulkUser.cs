@@ -357,7 +357,10 @@ namespace CydaNia.User
 			pf.Maximum = Convert.ToInt32(estimateRecordCount);
 			pf.RepeatFlag = true;
 
-            return ProcessReader(new StreamReader(fileName));
+            using (var reader = new StreamReader(fileName))
+            {
+                return ProcessReader(reader);
+            }
 		}
 
 		public bool ParseString(string csvText)
