@@ -66,10 +66,14 @@ namespace Tests
                 Component.SavePrivateKey("Tests.StorageSettings", new byte[] { 1, 2, 3, 4 });
                 Component.SavePrivateKey("Tests.StorageSettings", new byte[] { 5, 6 });
                 Assert.Equal(new byte[] { 5, 6 }, File.ReadAllBytes(Path.Combine(Folder, "Tests.StorageSettings")));
+                // A key that cannot be written is not taken as stored.
+                Directory.CreateDirectory(Path.Combine(Folder, "Tests.Blocked"));
+                Assert.Throws<UnauthorizedAccessException>(() => Component.SavePrivateKey("Tests.Blocked", new byte[] { 1 }));
             }
             finally
             {
                 File.Delete(Path.Combine(Folder, "Tests.StorageSettings"));
+                Directory.Delete(Path.Combine(Folder, "Tests.Blocked"));
             }
         }
 

@@ -12,7 +12,7 @@ namespace CydaNia
         #region private key management
 
         /// <summary>
-        /// Failures are only logged, so the caller gets no sign the key was not written.
+        /// Failures are logged and thrown on, so the caller does not go on as if the key were stored.
         /// </summary>
         public static void SavePrivateKey(string fileName, byte[] dataBuffer)
         {
@@ -28,6 +28,7 @@ namespace CydaNia
             catch (Exception ex)
             {
                 CydaNia.Diagnostics.Logging.Post(TraceCategory.Error, ex);
+                throw;
             }
         }
 
