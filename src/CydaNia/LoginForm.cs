@@ -111,7 +111,7 @@ using CydaNia.Data.AdminTypes.Util;
             }
             catch (Exception er)
             {
-                if (er.TargetSite.IsSecurityTransparent)
+                if (er is System.Security.SecurityException || er is UnauthorizedAccessException)
                 {
                     accessDenied = true;
                     InitializeComponent();
@@ -168,7 +168,7 @@ using CydaNia.Data.AdminTypes.Util;
             }
             catch (Exception er)
             {
-                if (er.TargetSite.IsSecurityTransparent)
+                if (er is System.Security.SecurityException || er is UnauthorizedAccessException)
                 {
                     accessDenied = true;
                     return;
@@ -417,8 +417,7 @@ using CydaNia.Data.AdminTypes.Util;
                 Logging.Post(TraceCategory.Login, er);
                 if (ac != null)
                     ac.LogEvent(UserIDField.Text, AuditMessage.AdminNonLocalLoginError, AuditCategory.Authentication, AuditSeverity.Error, AuditAdditionalDataId.AdditionalErrorInformation, er.Message);
-                else
-                    MessageBox.Show(er.Message, BrandedResources.PolicyServerError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(er.Message, BrandedResources.PolicyServerError, MessageBoxButtons.OK, MessageBoxIcon.Error);
             };
         }
 
@@ -550,7 +549,7 @@ using CydaNia.Data.AdminTypes.Util;
             }
             catch (Exception ex)
             {
-                ex.ToString();
+                Logging.Post(TraceCategory.Login, ex);
             }
         }
 
@@ -715,6 +714,8 @@ using CydaNia.Data.AdminTypes.Util;
 				{
 					components.Dispose();
 				};
+				if (registryKey != null)
+					registryKey.Close();
 			};
 			base.Dispose(disposing);
 		}
