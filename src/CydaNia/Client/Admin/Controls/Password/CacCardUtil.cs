@@ -117,11 +117,13 @@ namespace CydaNia.Client.Admin.Controls.Password
 
             // Remove the UID portion
             int startIndex = fullCertSubject.IndexOf(" UID=");
-            // This removes everything from " UID=" up to the next comma and keeps that comma. For
-            // example, "O=X UID=7, CN=Bob, C=US" becomes "O=X, CN=Bob, C=US".
+            // This removes everything from " UID=" up to the next comma (or the end) and keeps
+            // that comma. For example, "O=X UID=7, CN=Bob, C=US" becomes "O=X, CN=Bob, C=US".
             if (startIndex > 0)
             {
                 int endIndex = fullCertSubject.IndexOf(",", startIndex);
+                if (endIndex < 0)
+                    endIndex = fullCertSubject.Length;
                 string cookedString = fullCertSubject.Substring(0, startIndex) + fullCertSubject.Substring(endIndex);
                 Logging.Post(TraceCategory.WcfDatacontract, cookedString);
                 fullCertSubject = cookedString;
@@ -136,8 +138,10 @@ namespace CydaNia.Client.Admin.Controls.Password
             // 3 is the length of "CN=".
             index += 3;
             int endIndex2 = fullCertSubject.IndexOf(",", index);
-            // If CN is the last attribute and has no comma after it, or its value is empty, the
-            // result is empty.
+            // If CN is the last attribute, its value runs to the end. An empty value gives an
+            // empty result.
+            if (endIndex2 < 0)
+                endIndex2 = fullCertSubject.Length;
             if (endIndex2 <= index)
             {
                 return string.Empty;
@@ -163,7 +167,10 @@ namespace CydaNia.Client.Admin.Controls.Password
             index += 13;
 
             int endIndex = fullCertSubject.IndexOf(",", index);
-            // If the value is last in the subject or is empty, the result is empty.
+            // If the value is last in the subject, it runs to the end. An empty value gives an
+            // empty result.
+            if (endIndex < 0)
+                endIndex = fullCertSubject.Length;
             if (endIndex <= index)
             {
                 return string.Empty;
