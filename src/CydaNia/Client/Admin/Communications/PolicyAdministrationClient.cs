@@ -48,7 +48,7 @@ namespace CydaNia.Client.Admin.Communications
             {
                 // The policy index is sent as its integer value in the path. enterpriseIndex and
                 // groupIndex are not sent by this call.
-                string embeddedTmeeMethod = string.Format("/policy/{0}?action=startpolicyfileupload&valueindex={1}&filename={2}&filesize={3}", (int)policyIndex, valueIndex, fileName, fileSize);
+                string embeddedTmeeMethod = string.Format("/policy/{0}?action=startpolicyfileupload&valueindex={1}&filename={2}&filesize={3}", (int)policyIndex, valueIndex, Uri.EscapeDataString(fileName), fileSize);
                 // The body is only the current UTC time as a JSON string. The operation itself is
                 // chosen by the action query parameter.
                 string content = _client.EmbeddedTmeeMethod(embeddedTmeeMethod, TMEEClient.ConvertToJson(DateTime.UtcNow.ToString(), typeof(string)));

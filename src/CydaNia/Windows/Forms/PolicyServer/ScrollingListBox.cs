@@ -321,9 +321,11 @@ namespace CydaNia.Windows.Forms.PolicyServer
             }
 
             // Pop up a resizable form to display the entire text of the selected messages.
-            ViewSelectedForm viewSelectedForm = new ViewSelectedForm();
-            viewSelectedForm.Message = selectedMessage.ToString();
-            viewSelectedForm.ShowDialog();
+            using (ViewSelectedForm viewSelectedForm = new ViewSelectedForm())
+            {
+                viewSelectedForm.Message = selectedMessage.ToString();
+                viewSelectedForm.ShowDialog();
+            }
         }
 
         /// <summary>
