@@ -127,16 +127,20 @@ namespace Tests
             {
                 BulkUser bulk = new BulkUser(Client(standIn), 1, BulkUser.Command.AddUsers);
                 string csv = string.Join("\r\n", Enumerable.Range(0, 3000).Select(Line));
-                // Cancel once 150 records are read: 100 sent, 50 buffered.
+                // Cancel once 150 or more records are read (say 150: 100 sent, 50 buffered); one
+                // wait may run several steps of 50.
+                int read = 0;
                 Dialogs.Run(() => bulk.ParseString(csv), form =>
                 {
-                    while (((ProgressBar)form.Controls["progressBar"]).Value < 150)
+                    while ((read = ((ProgressBar)form.Controls["progressBar"]).Value) < 150)
                         Application.DoEvents();
                     ((Button)form.Controls["cancelButton"]).PerformClick();
                 });
-                Assert.Equal(100, standIn.Server.Users.Count);
-                Assert.Equal(100, bulk.UserCount);
-                Assert.Equal(100, bulk.SucceedCount);
+                int sent = (read - 1) / 100 * 100;
+                Assert.True(sent >= 100 && sent < 3000);
+                Assert.Equal(sent, standIn.Server.Users.Count);
+                Assert.Equal(sent, bulk.UserCount);
+                Assert.Equal(sent, bulk.SucceedCount);
                 Assert.Empty(Errors(bulk));
             }
         }
