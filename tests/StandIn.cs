@@ -18,7 +18,7 @@ namespace Tests
             probe.Stop();
             Address = "127.0.0.1:" + port;
             Server = new PolicyServer.Server(Path.Combine(Root, "stubs", "PolicyServer", "seed.txt"));
-            Server.Start("http://" + Address + "/");
+            Server.Start("https://" + Address + "/");
         }
 
         /// <summary>The checkout's root folder (the tests run from tests/bin/Debug/net48).</summary>
@@ -29,7 +29,7 @@ namespace Tests
 
         public string Url
         {
-            get { return "http://" + Address + "/MAWebService2/Admin.asmx"; }
+            get { return "https://" + Address + "/MAWebService2/Admin.asmx"; }
         }
 
         public PolicyServer.Server Server { get; private set; }

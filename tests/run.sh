@@ -4,6 +4,7 @@
 set -uo pipefail
 cd "$(dirname "$0")/.."
 dotnet build tests/Tests.csproj -nologo -v q || exit 1
+bash stubs/PolicyServer/tls.sh || exit 1
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 log=$(mktemp)

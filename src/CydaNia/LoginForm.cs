@@ -466,7 +466,7 @@ using CydaNia.Data.AdminTypes.Util;
 				}
 				deviceName = deviceAttr.GetDeviceName();
 				MAClient.STimeout += 10000;
-                mc = new MAClient("http://" + serverName + "/MAWebService2/Admin.asmx", "Unknown", deviceID, instanceID,
+                mc = new MAClient("https://" + serverName + "/MAWebService2/Admin.asmx", "Unknown", deviceID, instanceID,
                    this.productName + " - " + deviceName, this);
                 MAClient.STimeout -= 10000;
 				if (!mc.Connected)

@@ -7,14 +7,14 @@ namespace PolicyServer
     public static class Program
     {
         /// <summary>
-        /// PolicyServer.exe PREFIX SEEDFILE, e.g. PolicyServer.exe http://127.0.0.1:8080/ seed.txt;
+        /// PolicyServer.exe PREFIX SEEDFILE, e.g. PolicyServer.exe https://127.0.0.1:8080/ seed.txt;
         /// runs until Enter is pressed or standard input closes.
         /// </summary>
         public static int Main(string[] args)
         {
             if (args.Length != 2)
             {
-                Console.Error.WriteLine("usage: PolicyServer.exe http://127.0.0.1:PORT/ SEEDFILE");
+                Console.Error.WriteLine("usage: PolicyServer.exe https://127.0.0.1:PORT/ SEEDFILE");
                 return 2;
             }
             Server server = new Server(args[1]);

@@ -1,4 +1,4 @@
-// Stand-in for the PolicyServer (see Program.cs): the HTTP front and the enterprise it holds.
+// Stand-in for the PolicyServer (see Program.cs): the HTTPS front and the enterprise it holds.
 // Each call is a POST to ".../Admin.asmx/SEGMENT[/ID]?action=ACTION&..." with a JSON body; the
 // method marked [Action("SEGMENT/ACTION")] answers it, and its result goes back as JSON.
 using System;
@@ -53,6 +53,7 @@ namespace PolicyServer
         private readonly Dictionary<string, MethodInfo> actions = new Dictionary<string, MethodInfo>();
         private HttpListener listener;
         private Thread thread;
+        private readonly string tlsFolder;
 
         /// <summary>
         /// Reads the seed file: one "key value..." line each, '#' starts a comment.
@@ -68,6 +69,7 @@ namespace PolicyServer
                     actions[action.Name] = method;
             }
             string folder = Path.GetDirectoryName(Path.GetFullPath(seedFile));
+            tlsFolder = Path.Combine(folder, "tls");
             foreach (string line in File.ReadAllLines(seedFile))
             {
                 string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
@@ -95,8 +97,20 @@ namespace PolicyServer
         /// <summary>The enterprise's administrators by user ID.</summary>
         public Dictionary<string, Admin> Admins = new Dictionary<string, Admin>(StringComparer.OrdinalIgnoreCase);
 
+        /// <summary>
+        /// For an https prefix, Mono's HttpListener takes the certificate and key (made by tls.sh
+        /// beside the seed file) from its own folder, named after the port.
+        /// </summary>
         public void Start(string prefix)
         {
+            Uri uri = new Uri(prefix);
+            if (uri.Scheme == Uri.UriSchemeHttps)
+            {
+                string store = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ".mono", "httplistener");
+                Directory.CreateDirectory(store);
+                foreach (string extension in new[] { ".cer", ".pvk" })
+                    File.Copy(Path.Combine(tlsFolder, "server" + extension), Path.Combine(store, uri.Port + extension), true);
+            }
             listener = new HttpListener();
             listener.Prefixes.Add(prefix);
             listener.Start();
