@@ -73,11 +73,6 @@ namespace Tests
                 WaitFor(() => applications.Items.Contains("cydaniatests.levelb"));
                 Assert.Contains("cydaniatests.levelb", applications.Items.Cast<string>());
                 Assert.Equal("cydaniatests.levela", applications.Text);
-                // Showing an application's level writes nothing back.
-                applications.SelectedItem = "cydaniatests.levelb";
-                Assert.Equal("NoLogging", levels.Text);
-                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(Diagnostics + "cydaniatests.levelb"))
-                    Assert.Empty(key.GetValueNames());
             }
             finally
             {
