@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # The PolicyServer stand-in's TLS certificate: made once with openssl in stubs/PolicyServer/tls/
-# (for 127.0.0.1: Mono checks the host against the common name), then trusted in this user's Mono certificate store. The stand-in
-# hands it to Mono's HttpListener for the port it listens on.
+# (for 127.0.0.1: Mono checks the host against the common name), then trusted in this user's Mono
+# certificate store. The stand-in hands it to Mono's HttpListener for the port it listens on.
 set -euo pipefail
 cd "$(dirname "$0")"
 mkdir -p tls

@@ -170,7 +170,7 @@ namespace CydaNia.Client.Admin.Common.Controls
                     prevButton.Enabled = (currentPage > 0);
                     nextButton.Enabled = moreRecords;
 
-                    if (_logRecords.Count > PageSize)
+                    if (moreRecords)
                     {
                         // Trims the list to 100 so the grid, the Index values and the report all
                         // agree.
