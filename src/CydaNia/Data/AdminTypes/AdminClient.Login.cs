@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CydaNia.Data.AdminTypes.License;
-using MAClient.VELNENORClient;
 
 namespace CydaNia.Data.AdminTypes
 {

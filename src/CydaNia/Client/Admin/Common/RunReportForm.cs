@@ -28,7 +28,7 @@ namespace CydaNia.Client.Admin.Common
             Icon = new ImageResolver().GetIcon(CydaNiaIcon.Report);
             _reportOutput = new ReportOutput(report, ds);
             // The resource title is a format string. {0} takes the report's name.
-            Text = string.Format(Text, ((ReportId)report).Name);
+            Text = string.Format(Text, report.Name);
         }
 
         /// <summary>

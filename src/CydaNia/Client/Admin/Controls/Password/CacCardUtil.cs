@@ -88,7 +88,7 @@ namespace CydaNia.Client.Admin.Controls.Password
                 X509Certificate2Collection col = new X509Certificate2Collection();
                 col.Import(mbacw.GetAuthCertArray(), "", X509KeyStorageFlags.MachineKeySet);
                 // Only the first certificate is returned. Null means the card rejected the PIN.
-                return (X509Certificate)col[0];
+                return col[0];
             }
             return null;
         }
