@@ -4,6 +4,9 @@
 set -uo pipefail
 cd "$(dirname "$0")/.."
 dotnet build tests/Tests.csproj -nologo -v q || exit 1
+# This checkout's own Mono user stores (trusted certificates, HttpListener's keys), so that tls.sh
+# in another checkout, which syncs the shared store to its own certificate, cannot untrust this one.
+export XDG_CONFIG_HOME="$PWD/tests/bin/config"
 bash stubs/PolicyServer/tls.sh || exit 1
 packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
 runner="$packages/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
